@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-// Does the engine's part: builds the scenes' objects, feeds the words as keys and clicks, draws.
 public static class Game
 {
     const string Row = "#  $. #";

@@ -11,6 +11,7 @@ public class GameOver : MonoBehaviour
     public static GameOver instance;
     public int numBoxes;
     public int numTargets;
+    bool loading;
 
     void Awake()
     {
@@ -45,13 +46,13 @@ public class GameOver : MonoBehaviour
             print("The number of triggers you have to reach is 30(minimum)!");
             numTargets = 12;
             print("Number of boxes you have completed: " + numBoxes);
-            if (numBoxes == 12)
+            if (numBoxes == 12 && !loading)
             {
                 print("Game Over! You Win!");
                 StartCoroutine(LoadNextLevel());
             }
         }
-        else if (numBoxes == 3)
+        else if (numBoxes == 3 && !loading)
         {
             print("Game Over! You Win!");
             StartCoroutine(LoadNextLevel());
@@ -87,8 +88,10 @@ public class GameOver : MonoBehaviour
     {
         // The two-second wait lets the win message show before the next scene at build index plus
         // one loads.
+        loading = true;
         yield return new WaitForSeconds(2);
         numBoxes = 0;
+        loading = false;
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
     }
 }

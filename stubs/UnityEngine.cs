@@ -123,7 +123,7 @@ public static class Application
 
 public static class Physics2D
 {
-    // Along an axis: a ray that only leaves a square, from its edge, does not hit it.
+    // A ray leaving a square from its edge misses it.
     public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask = -1) =>
         new((from c in Engine.Find<Collider2D>()
              let x = c.transform.position.x - origin.x

@@ -50,6 +50,8 @@ public class GameTests
     {
         Play(1, PlaceTwo);
         Engine.Frame(KeyCode.RightArrow);
+        GameOver.instance.IncrementBoxCount(false);
+        GameOver.instance.IncrementBoxCount(true);
         for (int frame = 0; frame < 20; frame++)
         {
             Assert.Equal(1, Scene);
