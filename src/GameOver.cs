@@ -46,7 +46,7 @@ public class GameOver : MonoBehaviour
             print("The number of triggers you have to reach is 30(minimum)!");
             numTargets = 12;
             print("Number of boxes you have completed: " + numBoxes);
-            if (numBoxes == 12 && !loading)
+            if (numBoxes == numTargets && !loading)
             {
                 print("Game Over! You Win!");
                 StartCoroutine(LoadNextLevel());
